@@ -85,11 +85,11 @@ namespace LifeGuard.GameClasses
                 if (r.Intersects(r2) && !gameOver)
                 {
                     score += e.worth;
-                    // Stop parks the swimmer at y 1000, so the escape test below cannot also fire
-                    // for it.
+                    // Stop parks the swimmer at y 1000, so it never meets the water later; the
+                    // else below keeps the escape test from also firing for it this frame.
                     e.Stop();
                 }
-                if (ocean.Intersects(r2))
+                else if (ocean.Intersects(r2))
                 {
                     e.Stop();
                     // Lives stop at zero. Further escapes after that only keep the game-over flag
