@@ -91,12 +91,9 @@ namespace LifeGuard.Tests
                     {
                         gaps.Add(sinceLast);
                         sinceLast = 0;
-                    }
-                    if (gaps.Count == 1 && sinceLast == 0)
-                    {
                         // A new swimmer starts at y 485 and rises worth / 100 px a ms.
-                        Enemy first = Enemies(game)[0];
-                        Assert.Equal(485 - 20 * (first.worth / 100.0f), first.Position.Y, 3);
+                        Enemy newest = Enemies(game).Last();
+                        Assert.Equal(485 - 20 * (newest.worth / 100.0f), newest.Position.Y, 3);
                     }
                 }
                 Assert.Equal(Enumerable.Range(0, 33).Select(k => 1000 - 20 * Math.Min(k, 30)), gaps);
