@@ -101,10 +101,9 @@ namespace LifeGuard
                 this.Exit();
             }
 
-            // Seconds is only the 0-59 part of the total time, hence the Minutes check. The splash
-            // lasts 5 seconds or until the first touch. No swimmers spawn meanwhile.
-            if (gameTime.TotalGameTime.Seconds < splashTimer &&
-                gameTime.TotalGameTime.Minutes == 0 && unTouched)
+            // The splash lasts the first 5 seconds of the total time or until the first touch. No
+            // swimmers spawn meanwhile.
+            if (gameTime.TotalGameTime.TotalSeconds < splashTimer && unTouched)
             {
                 if (TouchPanel.GetState().Count > 0) { unTouched = false; }
             }
@@ -142,10 +141,10 @@ namespace LifeGuard
                     // Zero means no restart is pending, so this block runs once per game over.
                     if (this.GOTextTimeout == 0)
                     {
-                        // The deadline is a 0-59 second value to match Seconds, so it wraps
-                        // around: 57 s plus 4 becomes 1.
+                        // The deadline is a 1-60 second value, matched to Seconds modulo 60, so it
+                        // wraps around (57 s plus 4 becomes 1) and never hits the zero above.
                         this.GOTextTimeout = (int)gameTime.TotalGameTime.Seconds + this.GOTextLinger;
-                        if (this.GOTextTimeout > 59) { this.GOTextTimeout -= 60; }
+                        if (this.GOTextTimeout > 60) { this.GOTextTimeout -= 60; }
                         if (this.highScore < enemyHandler.Score)
                         {
                             this.highScore = enemyHandler.Score;
@@ -155,7 +154,7 @@ namespace LifeGuard
                     }
                     // When the 4 seconds pass, the round restarts with a fresh score, fresh lives
                     // and the full 1000 ms spawn gap.
-                    if (this.GOTextTimeout == (int)gameTime.TotalGameTime.Seconds)
+                    if (this.GOTextTimeout % 60 == (int)gameTime.TotalGameTime.Seconds)
                     {
                         enemyHandler.Clear();
                         enemyHandler.Score = 0;
@@ -178,8 +177,7 @@ namespace LifeGuard
             enemyHandler.Draw(gameTime, spriteBatch, font);
             player.Draw(gameTime, spriteBatch);
 
-            if ((int)gameTime.TotalGameTime.Seconds < splashTimer && 
-                (int)gameTime.TotalGameTime.Minutes == 0 && unTouched)
+            if (gameTime.TotalGameTime.TotalSeconds < splashTimer && unTouched)
             {
                 spriteBatch.DrawString(
                     bigFont, "Oh no!", new Vector2(280, 110), Color.Red);
