@@ -143,7 +143,7 @@ namespace LifeGuard
                     {
                         // The deadline is a 1-60 second value, matched to Seconds modulo 60, so it
                         // wraps around (57 s plus 4 becomes 1) and never hits the zero above.
-                        this.GOTextTimeout = (int)gameTime.TotalGameTime.Seconds + this.GOTextLinger;
+                        this.GOTextTimeout = gameTime.TotalGameTime.Seconds + this.GOTextLinger;
                         if (this.GOTextTimeout > 60) { this.GOTextTimeout -= 60; }
                         if (this.highScore < enemyHandler.Score)
                         {
@@ -154,7 +154,7 @@ namespace LifeGuard
                     }
                     // When the 4 seconds pass, the round restarts with a fresh score, fresh lives
                     // and the full 1000 ms spawn gap.
-                    if (this.GOTextTimeout % 60 == (int)gameTime.TotalGameTime.Seconds)
+                    if (this.GOTextTimeout % 60 == gameTime.TotalGameTime.Seconds)
                     {
                         enemyHandler.Clear();
                         enemyHandler.Score = 0;
