@@ -128,9 +128,7 @@ namespace LifeGuard
                 {
                     // Subtracting half the 64-pixel sprite centres the lifeguard on the finger.
                     // With several touches, the last one in the collection wins.
-                    float x = tl.Position.X - 32;
-                    float y = tl.Position.Y - 32;
-                    player.Target = new Vector2(x, y);
+                    player.Target = new Vector2(tl.Position.X - 32, tl.Position.Y - 32);
                 }
 
                 enemyHandler.Update(gameTime, player.Position);
