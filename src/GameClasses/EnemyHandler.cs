@@ -78,18 +78,18 @@ namespace LifeGuard.GameClasses
             foreach (Enemy e in enemies)
             {
                 e.Update(gameTime);
-                Rectangle r = new Rectangle((int)playerpos.X, (int)playerpos.Y, 64, 64);
-                Rectangle r2 = new Rectangle((int)e.Position.X, (int)e.Position.Y, 32, 32);
+                Rectangle playerBounds = new Rectangle((int)playerpos.X, (int)playerpos.Y, 64, 64);
+                Rectangle enemyBounds = new Rectangle((int)e.Position.X, (int)e.Position.Y, 32, 32);
                 // Catches made after game over score nothing, so the final score holds while the
                 // game-over text shows.
-                if (r.Intersects(r2) && !gameOver)
+                if (playerBounds.Intersects(enemyBounds) && !gameOver)
                 {
                     score += e.worth;
                     // Stop parks the swimmer at y 1000, so it never meets the water later; the
                     // else below keeps the escape test from also firing for it this frame.
                     e.Stop();
                 }
-                else if (ocean.Intersects(r2))
+                else if (ocean.Intersects(enemyBounds))
                 {
                     e.Stop();
                     // Lives stop at zero. Further escapes after that only keep the game-over flag
